@@ -500,7 +500,8 @@ namespace MODADACCTSRESTRICTED
                     {
                         mtranno = mtranno + 1;
                         // A stored alowview of 1 or more shows as ticked; DBNull or anything below
-                        // 1 shows as unticked ("0").
+                        // 1 shows as unticked. The tick cell gets a Boolean, the value a checkbox
+                        // cell draws and holds when ticked.
                         if (Information.IsDBNull(dataTable.Rows[i]["alowview"]))
                             checkString = Conversions.ToString(0);
                         else if (Operators.ConditionalCompareObjectGreaterEqual(dataTable.Rows[i]["alowview"], 1, false))
@@ -508,10 +509,10 @@ namespace MODADACCTSRESTRICTED
                         else
                             checkString = Conversions.ToString(0);
 
-                        string[] row = { Conversions.ToString(mtranno),
+                        object[] row = { Conversions.ToString(mtranno),
                                     Conversions.ToString(Interaction.IIf(Information.IsDBNull(dataTable.Rows[i]["acctcode"]), " ", (dataTable.Rows[i]["acctcode"]))),
                                     Conversions.ToString(Interaction.IIf(Information.IsDBNull(dataTable.Rows[i]["acctdesc"]), " ", (dataTable.Rows[i]["acctdesc"]))),
-                                    checkString
+                                    Conversions.ToBoolean(checkString)
                                 };
                         DataGridView1.Rows.Add(row);
                     }
@@ -563,12 +564,11 @@ namespace MODADACCTSRESTRICTED
                 int forEndVar = DataGridView1.Rows.Count - 1;
                 for (int i = 0; i <= forEndVar; i++)
                 {
-                    // Rows whose tick cell was never set are skipped rather than treated as
-                    // unticked by Val.
+                    // Rows whose tick cell was never set are skipped.
                     if (Information.IsDBNull(DataGridView1.Rows[i].Cells[3].Value)) continue;
-                    // The tick cell's value type is decimal, so a ticked box reads as 1 and an
-                    // unticked one as 0; only values of 1 or more are stored as restricted.
-                    if (Conversion.Val(DataGridView1.Rows[i].Cells[3].Value) >= 1)
+                    // A ticked box holds true (or 1 where the grid parses it to the decimal value
+                    // type); only ticked rows are stored as restricted.
+                    if (Conversions.ToBoolean(DataGridView1.Rows[i].Cells[3].Value))
                     {
                         // Grid cells may hold null rather than DBNull; an empty code falls back to
                         // "" so the insert still builds.
@@ -652,6 +652,9 @@ namespace MODADACCTSRESTRICTED
 
         private void DataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
+            // Commits a tick at once: the toolbar buttons take no focus, so Save would otherwise
+            // read the cell's value from before the click.
+            DataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
 
         }
 	}
