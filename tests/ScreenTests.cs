@@ -129,14 +129,16 @@ public class ScreenTests
 			Assert.Equal(1, ADModule.sBranCode);
 			Assert.Empty(Rows(form));
 
+			List<string> listed = null;
 			Answering(() => switchBranch.PerformClick(), list =>
 			{
 				ListView branches = list.Controls.OfType<ListView>().Single();
-				Assert.Equal(new[] { "1 Head Office", "2 North Branch" }, branches.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text));
+				listed = branches.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text).ToList();
 				branches.SelectedItems.Clear();
 				branches.Items[1].Selected = true;
 				list.AcceptButton.PerformClick();
 			});
+			Assert.Equal(new[] { "1 Head Office", "2 North Branch" }, listed);
 			Assert.Equal("2", Find<TextBox>(form, "brancode").Text);
 			Assert.Equal(2, ADModule.sBranCode);
 			Assert.Equal("2 - North Branch", switchBranch.Text);
