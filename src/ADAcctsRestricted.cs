@@ -53,7 +53,7 @@ namespace MODADACCTSRESTRICTED
 
 		public ADAcctsRestricted()
 		{
-			Load += new System.EventHandler(GLSperComm_Load);
+			Load += new System.EventHandler(ADAcctsRestricted_Load);
 			InitializeComponent();
 		}
 
@@ -373,7 +373,7 @@ namespace MODADACCTSRESTRICTED
 			return handled;
 		}
 
-		private void GLSperComm_Load(System.Object eventSender, System.EventArgs eventArgs)
+		private void ADAcctsRestricted_Load(System.Object eventSender, System.EventArgs eventArgs)
 		{
 			string svar, vr;
             vr = "";
