@@ -42,7 +42,7 @@ namespace MODADACCTSRESTRICTED
 		private VariantType ActiInit;
 		private VariantType CurRec;
 		private VariantType AddMode;
-		private VariantType misErrors;
+		private int misErrors;
 		private string mQuery;
 		private int mtranno;
 		private string mErrMessage;
@@ -539,19 +539,19 @@ namespace MODADACCTSRESTRICTED
         {
             /* check if all mandatory is okay */
 
-            misErrors = VariantType.Empty;
+            misErrors = 0;
             // misErrors was just reset, so this check only stops the save when the grid is empty;
             // an empty grid would otherwise delete the branch's list and insert nothing.
-            if ((int)misErrors <= 0 & DataGridView1.Rows.Count <= 0)
+            if (misErrors <= 0 & DataGridView1.Rows.Count <= 0)
             {
                 Interaction.MsgBox("No Child Transactions exist, save will not process further", MsgBoxStyle.OkOnly, "WARNING");
-                misErrors = (VariantType)((int)misErrors + 1);
+                misErrors = misErrors + 1;
             }
 
-            if ((int)misErrors > 0) return;
+            if (misErrors > 0) return;
 
             mErrMessage = "";
-            misErrors = VariantType.Empty;
+            misErrors = 0;
 
             /* first delete all the master/detail by branch id */
 
@@ -585,7 +585,7 @@ namespace MODADACCTSRESTRICTED
                         mErrMessage = DBFunctions.Exec_SQL(DBFunctions.dsnCompType, DBFunctions.dsnCompStr, mQuery);
                         if (Strings.Len(Strings.Trim(mErrMessage)) > 0)
                         {
-                            misErrors = (VariantType)((int)misErrors + 1);
+                            misErrors = misErrors + 1;
                             Interaction.MsgBox(mErrMessage, MsgBoxStyle.OkOnly, null);
                             // Stops at the first failed insert; rows already inserted stay stored,
                             // so the branch may be left with only part of the ticked list.
@@ -596,7 +596,7 @@ namespace MODADACCTSRESTRICTED
                 // Any insert failure leaves the grid as it was so the user can see what was meant
                 // to be saved; on success the grid is emptied and needs a Refresh to show the
                 // stored state.
-                if (misErrors != VariantType.Empty)
+                if (misErrors != 0)
                     Interaction.MsgBox("Saving Failed..."+Strings.Trim(mErrMessage), MsgBoxStyle.OkOnly, null);
                 else
                 {
