@@ -416,13 +416,12 @@ namespace MODADACCTSRESTRICTED
             {
                 // Column names and order are used by position in the save loop: cell 1 is the
                 // account code and cell 3 the tick, so reordering columns here breaks saving.
-                var withBlock = DataGridView1;
-                withBlock.AllowUserToAddRows = false;
-                withBlock.AllowUserToDeleteRows = false;
-                withBlock.AutoGenerateColumns = false;
-                withBlock.AllowUserToResizeColumns = true;
-                withBlock.Columns.Clear();
-                withBlock.Columns.Add(new DataGridViewTextBoxColumn
+                DataGridView1.AllowUserToAddRows = false;
+                DataGridView1.AllowUserToDeleteRows = false;
+                DataGridView1.AutoGenerateColumns = false;
+                DataGridView1.AllowUserToResizeColumns = true;
+                DataGridView1.Columns.Clear();
+                DataGridView1.Columns.Add(new DataGridViewTextBoxColumn
                           {
                               HeaderText = "#.",
                               Name = "tranno",
@@ -435,7 +434,7 @@ namespace MODADACCTSRESTRICTED
                               SortMode = DataGridViewColumnSortMode.NotSortable,
                               DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleCenter }
                           });
-                withBlock.Columns.Add(new DataGridViewTextBoxColumn {
+                DataGridView1.Columns.Add(new DataGridViewTextBoxColumn {
                     HeaderText = "Accounts Code",
                     Name = "acctcode",
                     DataPropertyName = "acctcode",
@@ -447,7 +446,7 @@ namespace MODADACCTSRESTRICTED
                     SortMode = DataGridViewColumnSortMode.NotSortable,
                     DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleLeft }
                 });
-                withBlock.Columns.Add(new DataGridViewTextBoxColumn {
+                DataGridView1.Columns.Add(new DataGridViewTextBoxColumn {
                     HeaderText = "Description",
                     Name = "acctdesc",
                     DataPropertyName = "acctdesc",
@@ -459,7 +458,7 @@ namespace MODADACCTSRESTRICTED
                     SortMode = DataGridViewColumnSortMode.NotSortable,
                     DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleLeft }
                 });
-                withBlock.Columns.Add(new DataGridViewCheckBoxColumn {
+                DataGridView1.Columns.Add(new DataGridViewCheckBoxColumn {
                     HeaderText = "Restricted Accounts",
                     Name = "alowview",
                     DataPropertyName = "alowview", // checked to be considered in the restricted area of the form.
@@ -469,7 +468,7 @@ namespace MODADACCTSRESTRICTED
                     Resizable = DataGridViewTriState.True,
                     ValueType = typeof(decimal),
                     DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleCenter }});
-                withBlock.Refresh();
+                DataGridView1.Refresh();
             }
         }
 
