@@ -19,7 +19,7 @@ namespace MODADACCTSRESTRICTED
 		private System.ComponentModel.IContainer components = null;
 
 		internal System.Windows.Forms.Label lblLine;
-		internal System.Windows.Forms.ToolStripMenuItem GeneralLedgerToolStripMenuItem;
+		internal System.Windows.Forms.ToolStripMenuItem FileToolStripMenuItem;
 		internal System.Windows.Forms.ToolStripSeparator ToolStripSeparator8;
 		internal System.Windows.Forms.ToolStripMenuItem ExitToolStripMenuItem2;
 		internal System.Windows.Forms.ToolStripMenuItem ExitToolStripMenuItem;
@@ -75,7 +75,7 @@ namespace MODADACCTSRESTRICTED
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ADAcctsRestricted));
 			System.Windows.Forms.DataGridViewCellStyle alternatingCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
 			this.lblLine = new System.Windows.Forms.Label();
-			this.GeneralLedgerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.FileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.ToolStripSeparator8 = new System.Windows.Forms.ToolStripSeparator();
 			this.ExitToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
 			this.ExitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -111,14 +111,14 @@ namespace MODADACCTSRESTRICTED
 			this.lblLine.TabIndex = 1;
 			this.lblLine.Text = "Label1";
 			//
-			// GeneralLedgerToolStripMenuItem
+			// FileToolStripMenuItem
 			//
-			this.GeneralLedgerToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.FileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.ToolStripSeparator8,
 				this.ExitToolStripMenuItem2});
-			this.GeneralLedgerToolStripMenuItem.Name = "GeneralLedgerToolStripMenuItem";
-			this.GeneralLedgerToolStripMenuItem.Size = new System.Drawing.Size(44, 24);
-			this.GeneralLedgerToolStripMenuItem.Text = "&File";
+			this.FileToolStripMenuItem.Name = "FileToolStripMenuItem";
+			this.FileToolStripMenuItem.Size = new System.Drawing.Size(44, 24);
+			this.FileToolStripMenuItem.Text = "&File";
 			//
 			// ToolStripSeparator8
 			//
@@ -143,7 +143,7 @@ namespace MODADACCTSRESTRICTED
 			//
 			this.MenuStrip.BackColor = System.Drawing.Color.Lavender;
 			this.MenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.GeneralLedgerToolStripMenuItem,
+				this.FileToolStripMenuItem,
 				this.ExitToolStripMenuItem});
 			this.MenuStrip.Location = new System.Drawing.Point(0, 4);
 			this.MenuStrip.Name = "MenuStrip";
