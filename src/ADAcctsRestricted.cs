@@ -476,7 +476,7 @@ namespace MODADACCTSRESTRICTED
         private void PopulateDataGridView()
         {
             System.Data.DataTable dataTable;
-            string checkString = Conversions.ToString(0);
+            bool isChecked = false;
 
             // Rows are cleared and columns rebuilt before each load so a second Refresh never
             // appends to or duplicates the earlier list.
@@ -502,16 +502,16 @@ namespace MODADACCTSRESTRICTED
                         // 1 shows as unticked. The tick cell gets a Boolean, the value a checkbox
                         // cell draws and holds when ticked.
                         if (Information.IsDBNull(dataTable.Rows[i]["alowview"]))
-                            checkString = Conversions.ToString(0);
+                            isChecked = false;
                         else if (Operators.ConditionalCompareObjectGreaterEqual(dataTable.Rows[i]["alowview"], 1, false))
-                            checkString = "True";
+                            isChecked = true;
                         else
-                            checkString = Conversions.ToString(0);
+                            isChecked = false;
 
                         object[] row = { Conversions.ToString(mtranno),
                                     Conversions.ToString(Interaction.IIf(Information.IsDBNull(dataTable.Rows[i]["acctcode"]), " ", (dataTable.Rows[i]["acctcode"]))),
                                     Conversions.ToString(Interaction.IIf(Information.IsDBNull(dataTable.Rows[i]["acctdesc"]), " ", (dataTable.Rows[i]["acctdesc"]))),
-                                    Conversions.ToBoolean(checkString)
+                                    isChecked
                                 };
                         DataGridView1.Rows.Add(row);
                     }
