@@ -490,8 +490,7 @@ namespace MODADACCTSRESTRICTED
             dataTable = ADModule.Get_Branch_Accounts(Conversion.Val(brancode.Text));
 
             {
-                int forEndVar = dataTable.Rows.Count - 1;
-                for (int i = 0; i <= forEndVar; i++)
+                for (int i = 0; i < dataTable.Rows.Count; i++)
                 {
                     // Rows without an account code are left out, and mtranno only counts shown
                     // rows, so the numbering stays 1, 2, 3 with no gaps.
@@ -560,8 +559,7 @@ namespace MODADACCTSRESTRICTED
                 Interaction.MsgBox(mErrMessage, MsgBoxStyle.OkOnly, null);
             else
             { // resave each child item
-                int forEndVar = DataGridView1.Rows.Count - 1;
-                for (int i = 0; i <= forEndVar; i++)
+                for (int i = 0; i < DataGridView1.Rows.Count; i++)
                 {
                     // Rows whose tick cell was never set are skipped.
                     if (Information.IsDBNull(DataGridView1.Rows[i].Cells[3].Value)) continue;
