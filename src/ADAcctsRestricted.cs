@@ -211,7 +211,7 @@ namespace MODADACCTSRESTRICTED
 			this.cmdSav.Tag = "F01-04";
 			this.cmdSav.Text = "&Save";
 			this.cmdSav.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-			this.cmdSav.Click += new System.EventHandler(this.cmdsav_Click);
+			this.cmdSav.Click += new System.EventHandler(this.cmdSav_Click);
 			//
 			// cmdRev
 			//
@@ -533,7 +533,7 @@ namespace MODADACCTSRESTRICTED
             SetupGridView();
         }
 
-        private void cmdsav_Click(System.Object eventSender, System.EventArgs eventArgs)
+        private void cmdSav_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
             /* check if all mandatory is okay */
 
