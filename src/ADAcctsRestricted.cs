@@ -384,7 +384,7 @@ namespace MODADACCTSRESTRICTED
 			if (File.Exists(SysModule.sComponentPath + "\\" + svar))
 			{
                 FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(SysModule.sComponentPath + "\\" + svar);
-                vr = fvi.FileVersion;
+                vr = fvi.FileVersion.ToString();
 			}
 			this.Text = SysModule.sMenudesc + " @ " + ADModule.sCompName + " (" + ADModule.sUserId + ") " + "Ver. " + vr;
 			
